@@ -260,11 +260,7 @@ using System.Security.Cryptography;
             XmlNamespaceManager nsmanger = new XmlNamespaceManager(doc.NameTable);
             nsmanger.AddNamespace(string.Empty, string.Empty);
 
-            // Only an element whose qualified name is exactly w:wordDocument can match here, and
-            // the prefix is not bound through nsmanger, so files built by the InitXML methods with
-            // an Employees root are not read; if nothing matches, SelectSingleNode returns null
-            // and ChildNodes throws.
-            XmlNodeList nodes = doc.SelectSingleNode("w:wordDocument").ChildNodes;
+            XmlNodeList nodes = doc.SelectSingleNode("Employees").ChildNodes;
             foreach (XmlNode node in nodes)
             {
                 XmlElement ele = (XmlElement)node;
