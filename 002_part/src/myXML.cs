@@ -142,9 +142,7 @@ using System.Security.Cryptography;
             int len=s.Length;//传入的字符长度
             //用取得的整数文参数初始化随机数发生器
             System.Random rd = new System.Random(GetRandomSeed());
-            // The counter is a short, so for i above 32767 it wraps negative before passing i and
-            // the loop never ends.
-            for (short j = 1; j <= i; j++)
+            for (int j = 1; j <= i; j++)
             { 
                 //产生一个介于0-len的随机数
                 change = rd.Next(0, len);
