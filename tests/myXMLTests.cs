@@ -51,6 +51,14 @@ namespace lanbeRix.Tests
 
             _xml.InitXML3(path, new[] { "d" }, new[] { "4" }, "Room");
             Assert.Equal("<Room d=\"4\" />", Root(path).InnerXml);
+
+            // A short array throws, and the file must not stay open behind it.
+            Assert.Throws<IndexOutOfRangeException>(() => _xml.InitXML(path, new[] { "a", "b" }, new[] { "1" }));
+            new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+            Assert.Throws<IndexOutOfRangeException>(() => _xml.InitXML2(path, new[] { "c" }, new[] { "3", "4" }));
+            new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+            Assert.Throws<IndexOutOfRangeException>(() => _xml.InitXML3(path, new[] { "d" }, new[] { "4", "5" }, "Room"));
+            new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
 
         [Fact]

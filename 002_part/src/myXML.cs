@@ -21,7 +21,7 @@ using System.Security.Cryptography;
         {
             // Encoding.Default is the system ANSI code page, so non-ASCII values round-trip only
             // on machines with the same code page.
-            XmlTextWriter writer = new XmlTextWriter(xmlpath, Encoding.Default);//实例化一个XML供编写的文档
+            using XmlTextWriter writer = new XmlTextWriter(xmlpath, Encoding.Default);//实例化一个XML供编写的文档
             writer.Formatting = Formatting.Indented;//格式化XML文件
             
             writer.WriteStartDocument();
@@ -43,7 +43,7 @@ using System.Security.Cryptography;
         //2.（初始化）已知节点名，创建XML文件  （节点:父节点）
         public void InitXML2(string xmlpath, string[] Attribute1_field, string[] Attribute1_Value)//Attribute1_field属性字段数组,Attribute1_Value属性值数组
         {
-            XmlTextWriter writer = new XmlTextWriter(xmlpath, Encoding.Default);//实例化一个XML供编写的文档
+            using XmlTextWriter writer = new XmlTextWriter(xmlpath, Encoding.Default);//实例化一个XML供编写的文档
             writer.Formatting = Formatting.Indented;//格式化XML文件
             
             writer.WriteStartDocument();
@@ -66,7 +66,7 @@ using System.Security.Cryptography;
         //3.（初始化）已知节点名，创建XML文件  （节点:子节点）
         public void InitXML3(string xmlpath, string[] Attribute1_field, string[] Attribute1_Value,string nodename)//Attribute1_field属性字段数组,Attribute1_Value属性值数组
         {
-            XmlTextWriter writer = new XmlTextWriter(xmlpath, Encoding.Default);//实例化一个XML供编写的文档
+            using XmlTextWriter writer = new XmlTextWriter(xmlpath, Encoding.Default);//实例化一个XML供编写的文档
             writer.Formatting = Formatting.Indented;//格式化XML文件
             
             writer.WriteStartDocument();
