@@ -97,25 +97,25 @@ using System.Security.Cryptography;
             xmldoc.Load(xmlpath);
             // Entries are appended under the Employees root, so the file must be one these methods
             // created.
-            XmlNode login = xmldoc.SelectSingleNode("Employees");//寻找父节点
+            XmlNode employees = xmldoc.SelectSingleNode("Employees");//寻找父节点
 
-            XmlElement xe1 = xmldoc.CreateElement(NodeName);//节点
+            XmlElement entry = xmldoc.CreateElement(NodeName);//节点
 
             for (int i = 0; i < NodeName_Attribute1.Length; i++)
             {
-                xe1.SetAttribute(NodeName_Attribute1[i], NodeName_Attribute1_Value[i]);//节点属性
+                entry.SetAttribute(NodeName_Attribute1[i], NodeName_Attribute1_Value[i]);//节点属性
             }
 
 
             // The child element reuses NodeName, so each entry looks like <X
             // a="..."><X>value</X></X>; updateNodeValue finds this inner value by passing the same
             // name as Elementname.
-            XmlElement xe2 = xmldoc.CreateElement(NodeName);//节点1
-            xe2.InnerText = NodeValue;//节点1值  
-            xe1.AppendChild(xe2);//节点1插入到节点下  
+            XmlElement entryValue = xmldoc.CreateElement(NodeName);//节点1
+            entryValue.InnerText = NodeValue;//节点1值  
+            entry.AppendChild(entryValue);//节点1插入到节点下  
 
 
-            login.AppendChild(xe1);//节点插入到父节点下  
+            employees.AppendChild(entry);//节点插入到父节点下  
 
             xmldoc.Save(xmlpath); 
         }
@@ -138,16 +138,16 @@ using System.Security.Cryptography;
             { return ""; }
             string str="";//返回结果
             string current;//分离的单个字符
-            int change;//产生随机数
+            int position;//产生随机数
             int len=s.Length;//传入的字符长度
             //用取得的整数文参数初始化随机数发生器
             System.Random rd = new System.Random(GetRandomSeed());
             for (int j = 1; j <= i; j++)
             { 
                 //产生一个介于0-len的随机数
-                change = rd.Next(0, len);
+                position = rd.Next(0, len);
                 //用随机的位置分离出相应的单个字符
-                current = s.Substring(change, 1);                
+                current = s.Substring(position, 1);                
                 //拼凑结果字符            
                 str += current;            
             }
@@ -234,12 +234,12 @@ using System.Security.Cryptography;
                         // Both lists split on '|' and pair up by position; the loop runs over the
                         // values, so more values than names throws IndexOutOfRange, while extra
                         // names are ignored.
-                        string[] arrs1 = FieldValue_arr.Split('|');
-                        string[] arrs2 = newvalue_arr.Split('|');
+                        string[] fieldNames = FieldValue_arr.Split('|');
+                        string[] newValues = newvalue_arr.Split('|');
 
-                        for (int i = 0; i < arrs2.Length; i++)
+                        for (int i = 0; i < newValues.Length; i++)
                         {
-                            ele.SetAttribute(arrs1[i], arrs2[i]);
+                            ele.SetAttribute(fieldNames[i], newValues[i]);
                         }
 
                     }
@@ -285,8 +285,8 @@ using System.Security.Cryptography;
                 XmlElement ele = (XmlElement)node;
                 if (ele.Name == "Node")
                 {
-                    string ff=ele.GetAttribute("finish");
-                    if (ff == "ok")
+                    string finish=ele.GetAttribute("finish");
+                    if (finish == "ok")
                     {
                         // The result is a flat comma list alternating time and room, e.g. two
                         // finished nodes give "8:00,A1,10:00,B2"; it is empty when none are marked
