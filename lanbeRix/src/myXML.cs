@@ -255,9 +255,6 @@ using System.Security.Cryptography;
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
             doc.Load(FileName);
-            XmlNamespaceManager nsmanger = new XmlNamespaceManager(doc.NameTable);
-            nsmanger.AddNamespace(string.Empty, string.Empty);
-
             XmlNodeList nodes = doc.SelectSingleNode("Employees").ChildNodes;
             foreach (XmlNode node in nodes)
             {
